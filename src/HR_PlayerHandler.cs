@@ -389,7 +389,7 @@ public class HR_PlayerHandler : MonoBehaviour
         }
     }
     public bool canShowReview = true;
-    public void OnGameOver(float delayTime)
+    public void OnGameOver(float delayTime = 0.0f)
     {
         // Time is restored in case of a pause or slow-down, so the delayed game-over coroutine can
         // run.

@@ -162,9 +162,9 @@ public class HR_Scoreboard : MonoBehaviour {
         totalMoney.text = StoreManager.GET_COINS().ToString();
         Debug.Log(StoreManager.GET_COINS()+">>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>");
 
-        // Adds distance, near-miss and overspeed coins to the saved "Currency". Every call adds
-        // again.
-        PlayerPrefs.SetInt("Currency", PlayerPrefs.GetInt("Currency",0) + Mathf.FloorToInt(Mathf.Floor(handler.distance * totalDistanceMoneyMP) + (handler.nearMisses * totalNearMissMoneyMP) + Mathf.Floor(handler.highSpeedTotal * totalOverspeedMoneyMP)));
+        // Adds distance, near-miss and overspeed coins to the coin total (StoreManager). Every
+        // call adds again.
+        StoreManager.ADDCOINS(Mathf.FloorToInt(Mathf.Floor(handler.distance * totalDistanceMoneyMP) + (handler.nearMisses * totalNearMissMoneyMP) + Mathf.Floor(handler.highSpeedTotal * totalOverspeedMoneyMP)));
 
     }
 	

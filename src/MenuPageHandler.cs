@@ -141,6 +141,9 @@ public class MenuPageHandler : MonoBehaviour
     }
     void vibrateSilencer()
     {
+        iTween.MoveTo(silencerL, iTween.Hash("y", silencerL.transform.localPosition.y + 0.02f, "time", 0.05f, "islocal", true, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(silencerR, iTween.Hash("y", silencerR.transform.localPosition.y + 0.02f, "time", 0.05f, "islocal", true, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));
+        StartCoroutine(NitroEnable());
     }
 
     /// <summary>

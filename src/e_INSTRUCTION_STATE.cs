@@ -1,0 +1,1 @@
+public enum e_INSTRUCTION_STATE { }
