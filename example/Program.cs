@@ -28,7 +28,7 @@ public static class Program
 
     static Transform player { get { return HR_GamePlayHandler.Instance.player.transform; } }
 
-    static void DriveTo(float z)
+    internal static void DriveTo(float z)
     {
         for (int frame = 0; player.position.z < z && !player.GetComponent<Rigidbody>().isKinematic && frame < 3600; frame++)
             Time.Run(1f / 60f);
