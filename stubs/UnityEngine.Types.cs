@@ -14,7 +14,6 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public Vector3 normalized { get { float m = magnitude; return m > 0f ? this / m : zero; } }
@@ -58,13 +57,9 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-        public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
     }
 
     public static class Random
@@ -86,7 +81,6 @@ namespace UnityEngine
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
         public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { prefs[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { prefs[key] = value; }
         public static void DeleteAll() { prefs.Clear(); }
     }
@@ -212,13 +206,11 @@ namespace UnityEngine
     {
         public Vector3 relativeVelocity;
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
         public Transform transform { get { return collider.transform; } }
     }
 
@@ -269,8 +261,8 @@ namespace UnityEngine
             }
             var va = ra ? ra.velocity : Vector3.zero;
             var vb = rb ? rb.velocity : Vector3.zero;
-            Send(a, ra, "OnCollisionEnter", new Collision { relativeVelocity = vb - va, gameObject = b.gameObject, collider = b });
-            Send(b, rb, "OnCollisionEnter", new Collision { relativeVelocity = va - vb, gameObject = a.gameObject, collider = a });
+            Send(a, ra, "OnCollisionEnter", new Collision { relativeVelocity = vb - va, gameObject = b.gameObject });
+            Send(b, rb, "OnCollisionEnter", new Collision { relativeVelocity = va - vb, gameObject = a.gameObject });
         }
 
         static void Send(Collider c, Rigidbody body, string message, object arg)
@@ -293,7 +285,7 @@ namespace UnityEngine
                     && Slab(origin.z, d.z, min.z, max.z, ref near, ref far) && near < best)
                 {
                     best = near;
-                    hit = new RaycastHit { collider = c, distance = near };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return hit.collider != null;

@@ -41,6 +41,9 @@ public abstract class SceneTest
 
 public class HighwayTests : SceneTest
 {
+    static HR_Viewport Marker() { return Find<RCC_UIDashboardDisplay>().gameObject.GetComponentInChildren<HR_Viewport>(true); }
+    static Text NearMissText() { return Marker().gameObject.GetComponentInChildren<Text>(true); }
+
     [Fact]
     public void CountdownShowsEachNumberForASecondThenTheRaceStarts()
     {
@@ -67,7 +70,7 @@ public class HighwayTests : SceneTest
         Load(2);
         Time.Run(1.5f);
         var options = Find<HR_OptionsHandler>();
-        var music = Handler.GetComponentInChildren<AudioSource>();
+        var music = Handler.gameObject.GetComponentInChildren<AudioSource>();
         var engine = Scenes.Make("Engine", Car.gameObject).AddComponent<AudioSource>();
         options.ResumeGame();
         Time.Run(5f);
@@ -172,7 +175,7 @@ public class HighwayTests : SceneTest
     {
         Race(z: 60f);
         var dashboard = Find<RCC_UIDashboardDisplay>();
-        var text = dashboard.GetComponentInChildren<HR_Viewport>(true).GetComponentInChildren<Text>(true);
+        var text = NearMissText();
         DriveTo(83f);
         Assert.Equal(1, Stats.nearMisses);
         Assert.Equal(10, Stats.overTakeCount);
@@ -201,7 +204,7 @@ public class HighwayTests : SceneTest
         Stats.combo = 29;
         DriveTo(83f);
         Assert.Equal(30, Stats.maxCombo);
-        Assert.Equal("+ 2000", Find<RCC_UIDashboardDisplay>().GetComponentInChildren<Text>(true).text);
+        Assert.Equal("+ 2000", NearMissText().text);
     }
 
     [Fact]
@@ -377,7 +380,7 @@ public class HighwayTests : SceneTest
     public void NearMissMarkerSitsOneUnitBesideTheCarOnScreen()
     {
         Race(v: 0f);
-        var marker = Find<RCC_UIDashboardDisplay>().GetComponentInChildren<HR_Viewport>(true);
+        var marker = Marker();
         marker.gameObject.SetActive(true);
         foreach (bool left in new[] { true, false })
         {
