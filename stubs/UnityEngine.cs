@@ -24,7 +24,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -37,14 +36,12 @@ namespace UnityEngine
                 Engine.timers.Add(new Engine.Timer { at = Engine.now + t, run = () => Destroy(o) });
             else if (o is GameObject go)
                 go.Remove();
-            else if (o is Component c && !(o is Transform) && o)
+            else if (o is Component c && o)
             {
                 Engine.Disable(c as MonoBehaviour);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
-            else if (o)
-                o.destroyed = true;
         }
 
         public static Object FindObjectOfType(Type type) { return Engine.Live(type).FirstOrDefault(); }
@@ -419,7 +416,7 @@ namespace UnityEngine
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
                 for (var t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                        if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
                         {
                             var v = f.GetValue(pair.Key);
                             f.SetValue(pair.Value, v is Object o && map.TryGetValue(o, out var m) ? m : v);
