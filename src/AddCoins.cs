@@ -10,7 +10,7 @@ public class AddCoins : MonoBehaviour {
 	void OnTriggerEnter(Collider col){
 		if(col.tag=="Player"){
             StoreManager.ADDCOINS(10);
-            iTween.MoveTo(gameObject,iTween.Hash("x",transform.position.x + 5f,"y",transform.position.y + 200f,"time",3,"islocal",true,"easetype",iTween.EaseType.easeInOutSine));
+            iTween.MoveTo(gameObject,iTween.Hash("x",transform.localPosition.x + 5f,"y",transform.localPosition.y + 200f,"time",3,"islocal",true,"easetype",iTween.EaseType.easeInOutSine));
 			iTween.ScaleTo(gameObject,iTween.Hash("x",0,"y",0,"time",3,"delay",0,"oncomplete","DestroyGameObject","oncompletetarget",gameObject,"islocal",true,"easetype",iTween.EaseType.easeInOutSine));
 		}
 	}

@@ -91,6 +91,7 @@ public class HR_PlayerHandler : MonoBehaviour
     void Awake()
     {
         Obj = this;
+        previousPosition = transform.position;
         Application.targetFrameRate = 60;
 
         if (!FindObjectOfType<RCC_UIDashboardDisplay>())

@@ -53,6 +53,7 @@ public class HR_ReviveCanvasPage : MonoBehaviour
             if (result)
             {
                 Time.timeScale = 1.0f;
+                countTimer = 1;
                 HR_GamePlayHandler.Instance.ContinueTheGame();
             }
         });
@@ -76,6 +77,7 @@ public class HR_ReviveCanvasPage : MonoBehaviour
     public void OnContinue()
     {
         Debug.Log("Continue_Clicked");
+        countTimer = 1;
         HR_GamePlayHandler.Instance.ContinueTheGame();
     }
 

@@ -91,7 +91,7 @@ public class HR_Scoreboard : MonoBehaviour {
 
     public void DisplayResults()
     {
-        Debug.Log(MaskImg + ">>>>>" + MaskImg.GetComponent<MaskPage>() + "--------------------------------------------");
+        Debug.Log(MaskImg + ">>>>>" + (MaskImg != null ? MaskImg.GetComponent<MaskPage>() : null) + "--------------------------------------------");
         // Startmasking keeps pageOpen to one call per scoreboard, even if DisplayResults runs
         // again.
         if (MaskImg != null && MaskImg.GetComponent<MaskPage>() && !Startmasking)
@@ -147,7 +147,7 @@ public class HR_Scoreboard : MonoBehaviour {
         totalOppositeDirection.text = handler.opposideDirectionTotal.ToString("F1");
 
 
-		nearmisscars.text = handler.opposideDirectionTotal.ToString("F1");
+		nearmisscars.text = handler.nearMisses.ToString("F0");
 
 
         // Each money text is the stat times its rate, floored. For example, distance 2.75 at rate

@@ -269,12 +269,13 @@ public class HighwayTests : SceneTest
     {
         Race(z: 240f);
         DriveTo(260f);
-        Time.Run(0.1f);
+        Time.Run(1f);
         Find<HR_ReviveCanvasPage>().OnWatchVideoBtn();
         Assert.False(Handler.ReviveCanvas.enabled || Body.isKinematic);
         Car.position = new Vector3(2f, 0f, 240f);
         DriveTo(260f);
         Time.Run(0.1f);
+        Assert.True(Find<HR_ReviveCanvasPage>().fillBar.fillAmount > 0.95f);
         Find<HR_ReviveCanvasPage>().OnCancelBtn();
         Time.Run(0.1f);
         Assert.False(Handler.ReviveCanvas.enabled);
@@ -358,6 +359,10 @@ public class HighwayTests : SceneTest
         b.MaskImg.SetActive(false);
         b.DisplayResults();
         Assert.False(b.MaskImg.activeSelf);
+        b.MaskImg = null;
+        s.score = 99f;
+        b.DisplayResults();
+        Assert.Equal("99", b.totalScore.text);
     }
 
     [Fact]
