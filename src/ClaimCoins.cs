@@ -15,7 +15,7 @@ public class ClaimCoins : MonoBehaviour {
 		// Ten clones start 0.1 s apart, the last after 0.9 s.
 		for(int i = 0;i<10;i++)
 		{		 
-			GameObject CoinClone = (GameObject)Instantiate(CoinParticlesPrefab);
+			GameObject CoinClone = Instantiate(CoinParticlesPrefab);
 			Vector3 Coinpos = Coin.transform.position;
 			CoinClone.transform.position = Coinpos;
 		

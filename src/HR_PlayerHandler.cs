@@ -102,7 +102,7 @@ public class HR_PlayerHandler : MonoBehaviour
 
         carController = GetComponentInParent<RCC_CarControllerV3>();
 
-        nearMissText = (GameObject)Instantiate(Resources.Load("HR_Near Miss", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
+        nearMissText = (GameObject)Instantiate(Resources.Load("HR_Near Miss", typeof(GameObject)), Vector3.zero, Quaternion.identity);
         nearMissText.transform.SetParent(FindObjectOfType<RCC_UIDashboardDisplay>().transform);
         // First sibling, so the near-miss text draws behind the dashboard's other UI.
         nearMissText.transform.SetAsFirstSibling();

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// UI Controller - Button type used for TURBO/NOS button.
 /// </summary>
 [AddComponentMenu("BoneCracker Games/Realistic Car Controller/UI/Mobile/Button")]
-public class RCC_UIController_NOS : MonoBehaviour, UnityEngine.EventSystems.IPointerDownHandler, UnityEngine.EventSystems.IPointerUpHandler, UnityEngine.EventSystems.IEventSystemHandler {
+public class RCC_UIController_NOS : MonoBehaviour, UnityEngine.EventSystems.IPointerDownHandler, UnityEngine.EventSystems.IPointerUpHandler {
 
     float sensitivity { get { return RCC_Settings.Instance.UIButtonSensitivity; } }       //  Sensitivity of buttons.
     float gravity { get { return RCC_Settings.Instance.UIButtonGravity; } }       //  Gravity of buttons.
