@@ -39,11 +39,10 @@ public class GlobalVariables : MonoBehaviour {
 		// instead of relying on field initializers.
 		GameState = GameStates.Ready;
 		AIVechileSpeed = 11.0f;
-		float data = 0.0f;
-		KilometerPerHour = data;
-		DistanceTravelled = data;
-		GainedPoints = data;
-		FinalPoints = data;
+		KilometerPerHour = 0.0f;
+		DistanceTravelled = 0.0f;
+		GainedPoints = 0.0f;
+		FinalPoints = 0.0f;
 		NoofLives = 3;
 	}
 	
